@@ -1,0 +1,70 @@
+namespace VVVV.Nodes.Threaded
+{
+    #region usings
+    using System;
+    using System.ComponentModel.Composition;
+    using System.Diagnostics;
+    using VVVV.PluginInterfaces.V1;
+    using VVVV.PluginInterfaces.V2;
+    using VVVV.Nodes;
+    #endregion usings
+    public partial class ComplexAddNode : AbstractComplexOperation, IPlugin
+    {
+
+            static public IPluginInfo PluginInfo
+            {
+                get
+                {
+                    var pluginInfo = new PluginInfo();
+
+                    //category (help graph)
+                    pluginInfo.Name = "+";
+                    pluginInfo.Category = "Complex";
+                    pluginInfo.Version = "Threaded";
+                    pluginInfo.Help = "Threaded version of + (Complex)";
+                    pluginInfo.Bugs = "";
+                    pluginInfo.Credits = "";
+                    pluginInfo.Warnings = "";
+
+                    //leave below as is
+                    System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace(true);
+                    System.Diagnostics.StackFrame sf = st.GetFrame(0);
+                    System.Reflection.MethodBase method = sf.GetMethod();
+                    pluginInfo.Namespace = method.DeclaringType.Namespace;
+                    pluginInfo.Class = method.DeclaringType.Name;
+                    //end
+
+                    pluginInfo.Author = "prinodor";
+                    pluginInfo.Tags = "garletra";
+
+                    return pluginInfo;
+                }
+
+
+        }
+        #region fields & pins
+        #endregion fields & pins
+
+        public ComplexAddNode()
+        {
+        }
+
+        /// <summary>
+        /// The operand count comes from the Input Count config pin, starting with two pairs.
+        /// </summary>
+        protected override bool AreInputsDynamic()
+        {
+            return true;
+        
+        }
+
+        /// <summary>
+        /// Not used while AreInputsDynamic returns true; the config pin's default of 2 applies
+        /// instead.
+        /// </summary>
+        protected override int DefaultInputCount()
+        {
+            return 2;
+        }
+    }
+}
