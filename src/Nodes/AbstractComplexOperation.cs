@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Numerics;
 using VVVV.PluginInterfaces.V1;
 
 namespace VVVV.Nodes
@@ -19,6 +20,7 @@ namespace VVVV.Nodes
         protected IValueIn vInThreaded;
         protected IValueOut vOutReal;
         protected IValueOut vOutImag;
+        protected Func<Complex, Complex, Complex> FFunction;
         #endregion fields & pins
 
 
@@ -108,6 +110,30 @@ namespace VVVV.Nodes
                     SetInputs(Convert.ToInt32(InputVal));
                 }
 
+            }
+        }
+
+        public virtual unsafe void Evaluate(int SpreadMax)
+        {
+            int count = SetOutputCount(SpreadMax, FPinInputListReal.Count);
+            vOutReal.SliceCount = count;
+            vOutImag.SliceCount = count;
+            if (count > 0)
+            {
+                int pairs = FPinInputListReal.Count;
+                double*[] real = new double*[pairs], imaginary = new double*[pairs];
+                int[] realLengths = new int[pairs], imaginaryLengths = new int[pairs];
+                for (int k = 0; k < pairs; k++)
+                {
+                    FPinInputListReal[k].GetValuePointer(out realLengths[k], out real[k]);
+                    FPinInputListImag[k].GetValuePointer(out imaginaryLengths[k], out imaginary[k]);
+                }
+                double* outReal, outImag;
+                vOutReal.GetValuePointer(out outReal);
+                vOutImag.GetValuePointer(out outImag);
+                double threaded;
+                vInThreaded.GetValue(0, out threaded);
+                NativeOperations.ComplexOperator(count, real, realLengths, imaginary, imaginaryLengths, outReal, outImag, FFunction, threaded > 0.5);
             }
         }
 

@@ -17,6 +17,7 @@ namespace VVVV.Nodes
         protected IValueIn vInThreaded;
         protected List<IValueFastIn> FPinInputList = new List<IValueFastIn>();
         protected IValueOut vOutput;
+        protected ValueOperation FFunction;
         #endregion fields & pins
 
 
@@ -92,6 +93,24 @@ namespace VVVV.Nodes
                     SetInputs(Convert.ToInt32(InputVal));
                 }
 
+            }
+        }
+
+        public virtual unsafe void Evaluate(int SpreadMax)
+        {
+            int count = SetOutputCount(SpreadMax, FPinInputList.Count);
+            vOutput.SliceCount = count;
+            if (count > 0)
+            {
+                double*[] inputs = new double*[FPinInputList.Count];
+                int[] lengths = new int[FPinInputList.Count];
+                for (int k = 0; k < FPinInputList.Count; k++)
+                    FPinInputList[k].GetValuePointer(out lengths[k], out inputs[k]);
+                double* output;
+                vOutput.GetValuePointer(out output);
+                double threaded;
+                vInThreaded.GetValue(0, out threaded);
+                NativeOperations.ValueOperator(count, inputs, lengths, output, FFunction, threaded > 0.5);
             }
         }
 

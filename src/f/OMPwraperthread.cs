@@ -6,14 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.Serialization;
 using System.Security;
-using VVVV.Core;
-using VVVV.Core.Logging;
-using VVVV.Hosting;
 using VVVV.PluginInterfaces.V1;//for vvvv related
-using VVVV.PluginInterfaces.V2;
-using VVVV.Utils.VColor;//justs for vectors
-using VVVV.Utils.VMath;
-using VVVV.Utils.IO;
 
 namespace f
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using VVVV.PluginInterfaces.V1;
-using VVVV.PluginInterfaces.V2;
 
 
 

@@ -5,7 +5,6 @@ namespace VVVV.Nodes.Aligned
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using VVVV.PluginInterfaces.V1;
-    using VVVV.PluginInterfaces.V2;
     using VVVV.Nodes;
     #endregion usings
     /// <summary>
@@ -90,14 +89,12 @@ namespace VVVV.Nodes.Aligned
                 // The output is sized before the empty check, so zero slices also clears the X, Y
                 // and Z outputs.
                 var outData = vOut.GetData(SpreadMax);
+                vOutLen.SliceCount = SpreadMax;
                 if (SpreadMax > 0)
                 {
 
                     var inputData = vIn.GetData();
                     double* outDataL;
-                    // The Length count is set only inside this branch, so with zero slices it
-                    // keeps its previous count.
-                    vOutLen.SliceCount = SpreadMax;
                     // The pointer is taken after resizing so it addresses SpreadMax length values.
                     vOutLen.GetValuePointer(out outDataL);
 

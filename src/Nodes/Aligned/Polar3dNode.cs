@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VMath;
-using VVVV.Core;
 
 namespace VVVV.Nodes.Aligned
 {

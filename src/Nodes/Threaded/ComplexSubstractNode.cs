@@ -5,7 +5,6 @@ namespace VVVV.Nodes.Threaded
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using VVVV.PluginInterfaces.V1;
-    using VVVV.PluginInterfaces.V2;
     using VVVV.Nodes;
     #endregion usings
     public partial class ComplexSubstractNode : AbstractComplexOperation, IPlugin
@@ -62,6 +61,11 @@ namespace VVVV.Nodes.Threaded
         protected override int DefaultInputCount()
         {
             return 2;
+        }
+
+        protected override void SetFunction()
+        {
+            FFunction = NativeOperations.ComplexSubtract;
         }
     }
 }

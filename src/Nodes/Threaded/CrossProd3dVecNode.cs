@@ -5,7 +5,6 @@ namespace VVVV.Nodes.Threaded
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using VVVV.PluginInterfaces.V1;
-    using VVVV.PluginInterfaces.V2;
     using VVVV.Nodes;
     #endregion usings
     /// <summary>

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VColor;
-using VVVV.Utils.VMath;
 
 
 namespace VVVV.Nodes.Threaded

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VMath;
 
 namespace VVVV.Nodes.Threaded
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Reflection;
 
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VMath;
 using System.Runtime.InteropServices;
 
 namespace VVVV.Nodes.Threaded
@@ -47,6 +46,11 @@ namespace VVVV.Nodes.Threaded
 		protected override int DefaultInputCount()
 		{
 			return 2;
+		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueGreaterThan;
 		}
 	}
 }

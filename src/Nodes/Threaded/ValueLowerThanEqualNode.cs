@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.Reflection;
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VMath;
 using System.Runtime.InteropServices;
 
 namespace VVVV.Nodes.Threaded
@@ -46,6 +45,11 @@ namespace VVVV.Nodes.Threaded
 		protected override int DefaultInputCount()
 		{
 			return 2;
+		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueLowerThanEqual;
 		}
 	}
 }

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Reflection;
 
 using VVVV.PluginInterfaces.V1;
-using VVVV.Utils.VMath;
 using System.Runtime.InteropServices;
 
 namespace VVVV.Nodes.Threaded
@@ -53,6 +52,11 @@ namespace VVVV.Nodes.Threaded
 		 {
 			 return 2;
 		 }
+
+		 protected override void SetFunction()
+		 {
+		 	FFunction = NativeOperations.ValueAdd;
+		 }
 	}
 
 	public class ValueDivideNode : ValueOperatorNode, IPlugin
@@ -95,6 +99,11 @@ namespace VVVV.Nodes.Threaded
 		{
 			return 2;
 		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueDivide;
+		}
 	}
 
 	public class ValueMaxNode : ValueOperatorNode, IPlugin
@@ -132,6 +141,11 @@ namespace VVVV.Nodes.Threaded
 		protected override int DefaultInputCount()
 		{
 			return 2;
+		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueMax;
 		}
 	}
 
@@ -171,6 +185,11 @@ namespace VVVV.Nodes.Threaded
 		{
 			return 2;
 		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueMin;
+		}
 	}
 
 	public class ValueMultiplyNode : ValueOperatorNode, IPlugin
@@ -209,6 +228,11 @@ namespace VVVV.Nodes.Threaded
 		{
 			return 2;
 		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueMultiply;
+		}
 	}
 
 	public class ValueSubtractNode : ValueOperatorNode, IPlugin
@@ -246,6 +270,11 @@ namespace VVVV.Nodes.Threaded
 		protected override int DefaultInputCount()
 		{
 			return 2;
+		}
+
+		protected override void SetFunction()
+		{
+			FFunction = NativeOperations.ValueSubtract;
 		}
 	}
 }

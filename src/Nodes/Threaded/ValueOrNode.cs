@@ -1,10 +1,6 @@
 using System.ComponentModel.Composition;
 using VVVV.PluginInterfaces.V1;//for vvvv related
-using VVVV.PluginInterfaces.V2;
-using VVVV.Utils.VColor;//justs for vectors
-using VVVV.Utils.VMath;
 using System;
-using VVVV.Core.Logging;
 using VVVV.Nodes;
  
 namespace VVVV.Nodes.Threaded
@@ -59,6 +55,11 @@ namespace VVVV.Nodes.Threaded
     {
     	return 2;		
     }	
+
+    protected override void SetFunction()
+    {
+        FFunction = NativeOperations.ValueOr;
+    }
 	#endregion FireVVVV callbacks
       
   }
