@@ -68,22 +68,22 @@ namespace VVVV.PluginInterfaces.V1
 
         public void CreateValueInput(string Name, int Dimension, string[] DimensionNames, TSliceMode SliceMode, TPinVisibility Visibility, out IValueIn Pin)
         {
-            Pin = AddPin(Name, Dimension, TPinDirection.Input);
+            Pin = AddPin(Name, Dimension, TPinDirection.Input, Visibility);
         }
 
         public void CreateValueFastInput(string Name, int Dimension, string[] DimensionNames, TSliceMode SliceMode, TPinVisibility Visibility, out IValueFastIn Pin)
         {
-            Pin = AddPin(Name, Dimension, TPinDirection.Input);
+            Pin = AddPin(Name, Dimension, TPinDirection.Input, Visibility);
         }
 
         public void CreateValueOutput(string Name, int Dimension, string[] DimensionNames, TSliceMode SliceMode, TPinVisibility Visibility, out IValueOut Pin)
         {
-            Pin = AddPin(Name, Dimension, TPinDirection.Output);
+            Pin = AddPin(Name, Dimension, TPinDirection.Output, Visibility);
         }
 
         public void CreateValueConfig(string Name, int Dimension, string[] DimensionNames, TSliceMode SliceMode, TPinVisibility Visibility, out IValueConfig Pin)
         {
-            Pin = AddPin(Name, Dimension, TPinDirection.Config);
+            Pin = AddPin(Name, Dimension, TPinDirection.Config, Visibility);
         }
 
         public void DeletePin(IPluginIO Pin)
@@ -91,9 +91,9 @@ namespace VVVV.PluginInterfaces.V1
             FPins.Remove((ValuePin)Pin);
         }
 
-        private ValuePin AddPin(string name, int dimension, TPinDirection direction)
+        private ValuePin AddPin(string name, int dimension, TPinDirection direction, TPinVisibility visibility)
         {
-            var pin = new ValuePin(name, dimension, direction);
+            var pin = new ValuePin(name, dimension, direction) { Visibility = visibility };
             FPins.Add(pin);
             return pin;
         }
@@ -118,6 +118,8 @@ namespace VVVV.PluginInterfaces.V1
         public int Dimension { get; }
 
         public TPinDirection Direction { get; }
+
+        public TPinVisibility Visibility { get; init; }
 
         public int Order { get; set; }
 

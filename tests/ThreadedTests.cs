@@ -29,5 +29,15 @@ namespace VVVV.Nodes.Threaded.Tests
             Assert.Equal(plain, Outputs(host));
             Assert.Equal(1000 + 7 * (inputs.Count - 1), plain.Values.First().Length);
         }
+
+        [Fact]
+        public void EveryNodeShowsItsDataPinsInThePatch()
+        {
+            foreach (var node in MemoryPluginHost.FindPlugins(typeof(ValueOperatorNode).Assembly).Keys)
+            {
+                var hidden = Load(node).Pins.Where(p => p.Direction != TPinDirection.Config && p.Name != "Threaded" && p.Visibility != TPinVisibility.True);
+                Assert.True(!hidden.Any(), node + ": " + string.Join(", ", hidden.Select(p => p.Name)));
+            }
+        }
     }
 }

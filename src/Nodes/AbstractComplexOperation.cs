@@ -78,7 +78,7 @@ namespace VVVV.Nodes
                                    1,
                                    null,
                                    TSliceMode.Dynamic,
-                                   TPinVisibility.OnlyInspector,
+                                   TPinVisibility.True,
                                    out vOutReal);
             vOutReal.SetSubType(double.MinValue, double.MaxValue, 0.01, 0, false, false, false);
 
@@ -86,7 +86,7 @@ namespace VVVV.Nodes
                                    1,
                                    null,
                                    TSliceMode.Dynamic,
-                                   TPinVisibility.OnlyInspector,
+                                   TPinVisibility.True,
                                    out vOutImag);
             vOutImag.SetSubType(double.MinValue, double.MaxValue, 0.01, 0, false, false, false);
         }
@@ -191,7 +191,7 @@ namespace VVVV.Nodes
                                               1,
                                               null,
                                               TSliceMode.Dynamic,
-                                              TPinVisibility.OnlyInspector,
+                                              TPinVisibility.True,
                                               out PinInputReal);
                     PinInputReal.SetSubType(double.MinValue, double.MaxValue, 0.01, 0, false, false, false);
                     FPinInputListReal.Add(PinInputReal);
@@ -200,7 +200,7 @@ namespace VVVV.Nodes
                                               1,
                                               null,
                                               TSliceMode.Dynamic,
-                                              TPinVisibility.OnlyInspector,
+                                              TPinVisibility.True,
                                               out PinInputImag);
                     PinInputImag.SetSubType(double.MinValue, double.MaxValue, 0.01, 0, false, false, false);
                     FPinInputListImag.Add(PinInputImag);

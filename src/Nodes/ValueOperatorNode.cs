@@ -70,7 +70,7 @@ namespace VVVV.Nodes
                                    1,
                                    null,
                                    TSliceMode.Dynamic,
-                                   TPinVisibility.OnlyInspector,
+                                   TPinVisibility.True,
                                    out vOutput);
 
             vOutput.SetSubType(Double.MinValue, Double.MaxValue, 0.01, 0, false, false, false);
@@ -155,7 +155,7 @@ namespace VVVV.Nodes
                                               1,
                                               null,
                                               TSliceMode.Dynamic,
-                                              TPinVisibility.OnlyInspector,
+                                              TPinVisibility.True,
                                               out PinInput);
                     PinInput.SetSubType(Double.MinValue, Double.MaxValue, 0.01, 0, false, false, false);
                     FPinInputList.Add(PinInput);

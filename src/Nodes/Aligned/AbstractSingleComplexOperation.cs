@@ -32,7 +32,7 @@ namespace VVVV.Nodes.Aligned
                                     1,
                                     null,
                                     TSliceMode.Dynamic,
-                                    TPinVisibility.OnlyInspector,
+                                    TPinVisibility.True,
                                     out vOut);
 
             vOut.SetSubType(double.MinValue, double.MaxValue, 0.01, 0.0, false, false, false);

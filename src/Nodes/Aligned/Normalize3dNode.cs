@@ -70,7 +70,7 @@ namespace VVVV.Nodes.Aligned
                                     1,
                                     null,
                                     TSliceMode.Dynamic,
-                                    TPinVisibility.OnlyInspector,
+                                    TPinVisibility.True,
                                     out vOutLen);
             vOutLen.SetSubType(Double.MinValue, Double.MaxValue, 0.01, 0, false, false, false);
         }

@@ -67,7 +67,7 @@ namespace VVVV.Nodes.Threaded
                                   3,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vInput1);
             // The default vector is (1, 0, 0).
             vInput1.SetSubType3D(double.MinValue, double.MaxValue, 0.01, 1.0, 0.0, 0.0, false, false, false);
@@ -76,7 +76,7 @@ namespace VVVV.Nodes.Threaded
                                   3,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vInput2);
             vInput2.SetSubType3D(double.MinValue, double.MaxValue, 0.01, 1.0, 0.0, 0.0, false, false, false);
 
@@ -87,7 +87,7 @@ namespace VVVV.Nodes.Threaded
                                   3,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vOutput);
             vOutput.SetSubType3D(double.MinValue, double.MaxValue, 0.01, 0.0, 0.0, 0.0, false, false, false);
 

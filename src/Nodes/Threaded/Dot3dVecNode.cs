@@ -67,7 +67,7 @@ namespace VVVV.Nodes.Threaded
                                   3,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vInput1);
             // The default for both inputs is (1, 0, 0), so an unconnected pair gives a dot product
             // of 1.
@@ -77,7 +77,7 @@ namespace VVVV.Nodes.Threaded
                                   3,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vInput2);
             vInput2.SetSubType3D(double.MinValue, double.MaxValue, 0.01, 1.0, 0.0, 0.0, false, false, false);
 
@@ -89,7 +89,7 @@ namespace VVVV.Nodes.Threaded
                                   1,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vOutput);
             vOutput.SetSubType(double.MinValue, double.MaxValue, 0.01, 0.0, false, false, false);
 

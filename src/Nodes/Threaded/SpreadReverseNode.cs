@@ -67,7 +67,7 @@ namespace VVVV.Nodes.Threaded
                                   1,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vInput);
             vInput.SetSubType(double.MinValue, double.MaxValue, 0.01, 0.0, false, false, false);
 
@@ -77,7 +77,7 @@ namespace VVVV.Nodes.Threaded
                                   1,
                                   null,
                                   TSliceMode.Dynamic,
-                                  TPinVisibility.OnlyInspector,
+                                  TPinVisibility.True,
                                   out vOutput);
 
             vOutput.SetSubType(double.MinValue, double.MaxValue, 0.01, 0.0, false, false, false);
