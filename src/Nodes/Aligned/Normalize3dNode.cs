@@ -99,7 +99,7 @@ namespace VVVV.Nodes.Aligned
                     vOutLen.GetValuePointer(out outDataL);
 
  
-                    Module1.rq(SpreadMax, inputData, outData, outDataL, vOpt.IsThreaded());
+                    NativeOperations.Normalize3d(SpreadMax, inputData, outData, outDataL, vOpt.IsThreaded());
                 }
 
 

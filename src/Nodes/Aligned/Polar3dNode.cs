@@ -81,13 +81,13 @@ namespace VVVV.Nodes.Aligned
             // still resizes the outputs.
             XYZTripletSOA* outData = vOut.GetData(SpreadMax);
 
-            // With zero slices the input is not read and Module1.ro is not called.
+            // With zero slices the input is not read and NativeOperations.Polar3d is not called.
             if (SpreadMax > 0)
             {
                 inData = vIn.GetData();
-                // The options pin decides whether Module1.ro runs threaded; the same SpreadMax
-                // bounds both input and output buffers.
-                Module1.ro(SpreadMax, inData, outData,vOpt.IsThreaded());
+                // The options pin decides whether NativeOperations.Polar3d runs threaded; the same
+                // SpreadMax bounds both input and output buffers.
+                NativeOperations.Polar3d(SpreadMax, inData, outData,vOpt.IsThreaded());
             }
         }
         #endregion

@@ -116,7 +116,7 @@ namespace VVVV.Nodes.Threaded
                 // SpreadMax slices.
                 vOutput.GetValuePointer(out outVals);
 
-                Module1.rs(SpreadMax, data1, sliceCount1, data2, sliceCount2, outVals, vOpt.IsThreaded());
+                NativeOperations.CrossProduct3d(SpreadMax, data1, sliceCount1, data2, sliceCount2, outVals, vOpt.IsThreaded());
             }
 
         }

@@ -119,7 +119,7 @@ namespace VVVV.Nodes.Threaded
                 vOutput.GetValuePointer(out outVals);
 
                 // The slice counts passed here count values at the pin's dimension.
-                Module1.rt(SpreadMax, data1, sliceCount1, data2, sliceCount2, outVals, vOpt.IsThreaded());
+                NativeOperations.DotProduct3d(SpreadMax, data1, sliceCount1, data2, sliceCount2, outVals, vOpt.IsThreaded());
             }
 
         }

@@ -107,7 +107,7 @@ namespace VVVV.Nodes.Threaded
                 // The output pointer is fetched after the count is set so the buffer holds
                 // sliceCount values.
                 vOutput.GetValuePointer(out outVals);
-                Module1.ot(sliceCount, inBegin, outVals, vOpt.IsThreaded());
+                NativeOperations.SpreadReverse(sliceCount, inBegin, outVals, vOpt.IsThreaded());
             }
         }
 
