@@ -110,7 +110,7 @@ namespace VVVV.Nodes.Threaded
 			   int len1;
 			   int len2;
 			   int len3;
-			   double tbool;
+			   double threaded;
 			   double* input1;
 			   double* input2;
 			   double* inputEpsilon;
@@ -122,26 +122,14 @@ namespace VVVV.Nodes.Threaded
 			   
 			   vInputEpsilon.GetValuePointer(out len3, out inputEpsilon);
 			   // Only the first slice of Threaded is read, so one switch governs the whole spread.
-			   vInThreaded.GetValue(0, out tbool);
+			   vInThreaded.GetValue(0, out threaded);
 			   
 			   vOutput.GetValuePointer(out output);
 			   
 			   vInvOutput.GetValuePointer(out outputInv);
 			   
-			   byte tThreaded = 0;
-			   
-			   // Any value above 0.5 turns threading on, matching the 0..1 toggle pin.
-			   if (tbool > 0.5) 
-			   {
-				   tThreaded = 1;
-			   }
-			   else
-			   {
-				   tThreaded = 0;
-			   }
-			   
 			   // Inverse Output receives the negation of Output, slice by slice.
-			   NativeOperations.ValueEquals(len1, input1, len2, input2, len3, inputEpsilon, SpreadMax, output, outputInv, tThreaded > 0);
+			   NativeOperations.ValueEquals(len1, input1, len2, input2, len3, inputEpsilon, SpreadMax, output, outputInv, threaded > 0.5);
 		   }
 		} 
 		#endregion mainloop
