@@ -162,9 +162,7 @@ namespace VVVV.Nodes
             //delete pins
             IValueFastIn PinInputReal = null;
             IValueFastIn PinInputImag = null;
-            // Both sides of this condition say the same thing; shrinking happens only when there
-            // are more pairs than count.
-            if (count < FPinInputListReal.Count && FPinInputListReal.Count > count)
+            if (count < FPinInputListReal.Count)
             {
                 do
                 {
@@ -180,7 +178,7 @@ namespace VVVV.Nodes
             }
 
             //create pins
-            if (count > FPinInputListReal.Count && FPinInputListReal.Count < count)
+            if (count > FPinInputListReal.Count)
             {
                 do
                 {

@@ -135,7 +135,7 @@ namespace VVVV.Nodes
         {
             //delete pins
             IValueFastIn PinInput = null;
-            if (count < FPinInputList.Count && FPinInputList.Count > count)
+            if (count < FPinInputList.Count)
             {
                 do
                 {
@@ -145,7 +145,7 @@ namespace VVVV.Nodes
             }
 
             //create pins
-            if (count > FPinInputList.Count && FPinInputList.Count < count)
+            if (count > FPinInputList.Count)
             {
                 do
                 {
