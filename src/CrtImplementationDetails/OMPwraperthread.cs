@@ -8,7 +8,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using VVVV.PluginInterfaces.V1;//for vvvv related
 
-namespace f
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Singleton stack of cleanup handlers that all run when the domain unloads or the process
@@ -42,16 +42,16 @@ namespace f
         [SecuritySafeCritical]
             internal void AddHandler(System.EventHandler handler)
         {
-            bool flag = false;
+            bool lockTaken = false;
             // The constrained region makes sure the finally block that releases the lock can run
             // even under out-of-memory or thread abort.
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                // The ref flag is set only once the lock is really held, so the finally never
+                // lockTaken is set only once the lock is really held, so the finally never
                 // exits a lock it did not take.
-                System.Threading.Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+                System.Threading.Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
                 // Preparing the delegate now means it will not need JIT compiling during unload,
                 // when that could fail.
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate(handler);
@@ -61,7 +61,7 @@ namespace f
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     System.Threading.Monitor.Exit(ModuleUninitializer.@lock);
                 }
@@ -75,12 +75,12 @@ namespace f
         [SecurityCritical, PrePrepareMethod]
             private void SingletonDomainUnload(object source, System.EventArgs arguments)
         {
-            bool flag = false;
+            bool lockTaken = false;
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                System.Threading.Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+                System.Threading.Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
                 System.Collections.IEnumerator enumerator = this.GetEnumerator();
                 try
                 {
@@ -93,8 +93,7 @@ namespace f
                 }
                 finally
                 {
-                    System.Collections.IEnumerator enumerator2 = enumerator;
-                    System.IDisposable disposable = enumerator2 as System.IDisposable;
+                    System.IDisposable disposable = enumerator as System.IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
@@ -103,7 +102,7 @@ namespace f
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     System.Threading.Monitor.Exit(ModuleUninitializer.@lock);
                 }
