@@ -21,15 +21,15 @@ if (!plugins.TryGetValue(args[0], out var type))
 
 var host = new MemoryPluginHost((IPlugin)Activator.CreateInstance(type));
 var settings = args.Skip(1).Select(arg => arg.Split('=', 2))
-    .ToLookup(s => s.Length == 2 && host.Pins.Any(pin => pin.Name == s[0] && pin.Direction == TPinDirection.Config));
+    .ToLookup(s => s.Length == 2 && host[s[0]]?.Direction == TPinDirection.Config);
 foreach (var setting in settings[true])
 {
     host.Configurate(setting[0], Parse(setting[1]));
 }
 foreach (var setting in settings[false])
 {
-    var pin = host.Pins.FirstOrDefault(p => p.Name == setting[0] && p.Direction == TPinDirection.Input);
-    if (pin == null || setting.Length < 2)
+    var pin = host[setting[0]];
+    if (pin?.Direction != TPinDirection.Input || setting.Length < 2)
     {
         Console.WriteLine("Unknown input pin: " + string.Join("=", setting) + " (write Pin=v1,v2,...)");
         return 1;
